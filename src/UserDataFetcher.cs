@@ -49,9 +49,7 @@ public class UserDataFetcher : MonoBehaviour
 
     IEnumerator FetchUserData()
     {
-        // baseUrl already ends in a slash, so this yields a double slash before "user"; the
-        // backend must accept that path as sent.
-        string url = baseUrl + "/user";  // Ruta para obtener los datos del usuario
+        string url = baseUrl + "user";  // Ruta para obtener los datos del usuario
 
         UnityWebRequest request = UnityWebRequest.Get(url);  // Usar UnityWebRequest.Get directamente
         request.SetRequestHeader("Authorization", "Bearer " + token);  // Enviar el token JWT
@@ -93,7 +91,7 @@ public class UserDataFetcher : MonoBehaviour
 
     IEnumerator FetchUserProgress()
     {
-        string url = baseUrl + "/userprogress";  // Ruta para obtener el progreso del usuario
+        string url = baseUrl + "userprogress";  // Ruta para obtener el progreso del usuario
 
         UnityWebRequest request = UnityWebRequest.Get(url);
         request.SetRequestHeader("Authorization", "Bearer " + token);  // Enviar el token JWT
