@@ -51,7 +51,7 @@ public class UserDataFetcher : MonoBehaviour
     {
         string url = baseUrl + "user";  // Ruta para obtener los datos del usuario
 
-        UnityWebRequest request = UnityWebRequest.Get(url);  // Usar UnityWebRequest.Get directamente
+        using UnityWebRequest request = UnityWebRequest.Get(url);  // Usar UnityWebRequest.Get directamente
         request.SetRequestHeader("Authorization", "Bearer " + token);  // Enviar el token JWT
 
         yield return request.SendWebRequest();
@@ -93,7 +93,7 @@ public class UserDataFetcher : MonoBehaviour
     {
         string url = baseUrl + "userprogress";  // Ruta para obtener el progreso del usuario
 
-        UnityWebRequest request = UnityWebRequest.Get(url);
+        using UnityWebRequest request = UnityWebRequest.Get(url);
         request.SetRequestHeader("Authorization", "Bearer " + token);  // Enviar el token JWT
 
         yield return request.SendWebRequest();

@@ -29,7 +29,7 @@ namespace UnityEngine
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequest
+    public class UnityWebRequest : System.IDisposable
     {
         public enum Result { Success, ConnectionError, ProtocolError }
 
@@ -45,6 +45,9 @@ namespace UnityEngine.Networking
         public static UnityWebRequest Get(string url) => new UnityWebRequest(url);
 
         public void SetRequestHeader(string name, string value) => message.Headers.TryAddWithoutValidation(name, value);
+
+        // Frees what the request holds, as the engine frees its native handler.
+        public void Dispose() => message.Dispose();
 
         public async Task SendWebRequest()
         {
